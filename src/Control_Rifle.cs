@@ -234,6 +234,10 @@ public class Control_Rifle : MonoBehaviour
                     {
                         repPlocica();
                     }
+                    if (hit.collider.gameObject.name == kocnica.name)
+                    {
+                        kocnicaMode();
+                    }
                 }
             }
         }

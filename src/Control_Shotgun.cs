@@ -210,6 +210,7 @@ public class Control_Shotgun : MonoBehaviour
 						}
 						if (hit.collider.gameObject.name == kocnica.name) 
 						{
+							kocnicaMode();
 						}
 						if (hit.collider.gameObject.name == dugme.name) 
 						{

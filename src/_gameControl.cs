@@ -208,7 +208,7 @@ public class _gameControl : MonoBehaviour {
 		case 3:
 			load = true;
 			break;
-		case 2:	
+		case 2:	{
 				bannerBool=false;
 				if(guicontrol.camOn)
 				{
@@ -276,7 +276,7 @@ public class _gameControl : MonoBehaviour {
 					}
 				}}
 			
-			break;
+			break;}
 			
 			
 		case 1:

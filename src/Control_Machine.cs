@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class Control_Machine : MonoBehaviour {
+	public static int brojmetkova;
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class MusicOnOff : MonoBehaviour {
+	public static bool musicOn = true;
+}

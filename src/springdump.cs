@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class springdump : MonoBehaviour {
+	public static bool bodyMove;
+}
