@@ -94,8 +94,8 @@ namespace UnityEngine
         public static bool HasKey(string key) => values.Ints.ContainsKey(key) || values.Strings.ContainsKey(key);
         public static int GetInt(string key, int defaultValue = 0) => values.Ints.TryGetValue(key, out var v) ? v : defaultValue;
         public static string GetString(string key, string defaultValue = "") => values.Strings.TryGetValue(key, out var v) ? v : defaultValue;
-        public static void SetInt(string key, int value) { DeleteKey(key); values.Ints[key] = value; Save(); }
-        public static void SetString(string key, string value) { DeleteKey(key); values.Strings[key] = value; Save(); }
+        public static void SetInt(string key, int value) { values.Strings.Remove(key); values.Ints[key] = value; Save(); }
+        public static void SetString(string key, string value) { values.Ints.Remove(key); values.Strings[key] = value; Save(); }
         public static void DeleteKey(string key) { values.Ints.Remove(key); values.Strings.Remove(key); Save(); }
 
         public static void Save()
