@@ -3,7 +3,6 @@
 // stand-in's own, used by example/ and tests/ only.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 
