@@ -104,10 +104,8 @@ namespace UnityEngine
     public sealed class Animation : Behaviour
     {
         readonly System.Collections.Generic.Dictionary<string, AnimationState> states = new System.Collections.Generic.Dictionary<string, AnimationState>();
-        /// <summary>How often each clip was played (the stand-in's own).</summary>
-        public int plays;
         public AnimationState this[string clipName] => states.TryGetValue(clipName, out var s) ? s : states[clipName] = new AnimationState();
-        public void Play(string clipName) { plays++; }
+        public void Play(string clipName) { }
     }
 
     public sealed class SpriteRenderer : Behaviour
@@ -119,9 +117,9 @@ namespace UnityEngine
     public sealed class ParticleSystem : Component
     {
         public bool enableEmission = true;
-        /// <summary>The particles emitted and the times played (the stand-in's own).</summary>
-        public int emitted, plays;
-        public void Play() { plays++; }
+        /// <summary>The particles emitted (the stand-in's own).</summary>
+        public int emitted;
+        public void Play() { }
         public void Emit(int count) { emitted += count; }
     }
 
