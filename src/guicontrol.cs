@@ -9,13 +9,15 @@ public class guicontrol : MonoBehaviour {
 	public static int P;
 
 	/// <summary>
-	/// Closes the info overlay, or on the gun screen counts the return and goes back to the list.
+	/// Closes the info overlay, or on the gun screen counts the return, saves and reports the shots
+	/// fired and goes back to the list.
 	/// </summary>
 	public void CallIN(){
 		if(infoOn){
 			infoOn=false;}
 		else if(_gameControl.menuInt==2){
 			P++;
+			_gplay.UpdateScore();
 			_gameControl.menuInt=1;}
 	}
 

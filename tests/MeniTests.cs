@@ -15,14 +15,15 @@ public class MeniTests : Igra
     }
 
     [Theory]
-    [InlineData(1920, 1080, 5, 1f, "panelAnim")]
-    [InlineData(1920, 1200, 6, 1.1f, "panelAnim")]
-    [InlineData(1440, 1080, 7, 1f, "panelAnim43")]
-    public void AspectSetsTheCameraAndTheGunsScale(int width, int height, float size, float scale, string panel)
+    [InlineData(1920, 1080, 5, 93f, 1f, "panelAnim")]
+    [InlineData(1920, 1200, 6, 98f, 1.1f, "panelAnim")]
+    [InlineData(1440, 1080, 7, 110f, 1f, "panelAnim43")]
+    public void AspectSetsTheCameraAndTheGunsScale(int width, int height, float size, float fieldOfView, float scale, string panel)
     {
         Pokreni(width, height);
         Igrac.Wait(0.3f);
         Assert.Equal(size, Camera.main.orthographicSize);
+        Assert.Equal(fieldOfView, Camera.main.fieldOfView);
         Izaberi(1);
         Assert.Equal(size, Camera.main.orthographicSize);
         Assert.Equal(scale, Nadji("1(Clone)").transform.localScale.x);
