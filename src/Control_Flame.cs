@@ -159,8 +159,9 @@ public class Control_Flame : MonoBehaviour
 
                     }
 
-                    // anim_run blocks a second load while the canister animation plays.
-                    if (hit.collider.gameObject.name == sarzer.name && !anim_run)
+                    // anim_run blocks a second load while the canister animation plays, and a
+                    // loaded canister is not loaded again.
+                    if (hit.collider.gameObject.name == sarzer.name && !anim_run && !sarzer_gore)
                     {
                         sarzerA.speed = 0.55f;
                         sarzerA.Play("sarzerGore");
@@ -182,8 +183,8 @@ public class Control_Flame : MonoBehaviour
                 shakeRotate.rotate = 0f;
                 springdump.bodyMove = false;
                 // Releasing the trigger with 3 or less left empties the gauge and drops the
-                // canister for a refill.
-                if (t <= 3 || t < 0 && !anim_run)
+                // canister for a refill, once while the drop runs.
+                if ((t <= 3 || t < 0) && !anim_run)
                 {
                     t = 0;
                     Green5.GetComponent<SpriteRenderer>().enabled = false;

@@ -294,7 +294,10 @@ public class Control_Rifle : MonoBehaviour
             metakCev.GetComponent<SpriteRenderer>().enabled = false;
             thisShoot.PlayOneShot(repBack);
         }
-        thisShoot.PlayOneShot(repBack);
+        else
+        {
+            thisShoot.PlayOneShot(repBack);
+        }
 
         repetirOn = true;
         firstRecoil = false;
@@ -782,8 +785,7 @@ public class Control_Rifle : MonoBehaviour
                 }
                 break;
             case 2:
-                // Without rafal the position resets to 1 with the safety on, so the selector only
-                // alternates between 1 and 2.
+                // Without rafal this position turns the safety off for single shots.
                 if (rafal == true)
                 {
                     kocnicaA.Play("locked_auto");
@@ -803,8 +805,7 @@ public class Control_Rifle : MonoBehaviour
                     rafalBool = false;
                     rafalBo = false;
                     kocnicaA.Play("semi_auto");
-                    kocnicaOn = true;
-                    swtichKocnica = 1;
+                    kocnicaOn = false;
                 }
                 break;
             case 3:

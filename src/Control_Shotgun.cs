@@ -561,7 +561,7 @@ public class Control_Shotgun : MonoBehaviour
 				dugmeOn = true;				
 				metakCev.GetComponent<SpriteRenderer>().enabled = false;
 			}
-			if(dugme)
+			if(dugmeOn)
 			{
 				cauraObj.GetComponent<SpriteRenderer>().enabled = false;
 				thisShoot.PlayOneShot(otvori);

@@ -70,6 +70,7 @@ if(!DebugOn){
 			www.LoadImageIntoTexture(texture);
 			StartCoroutine(SaveImg(texture));
 		} else {
+			Destroy(texture);
 			LastUpdate = System.DateTime.Now.Day;
 			PlayerPrefs.SetInt("Last", LastUpdate);
 			
@@ -89,11 +90,12 @@ if(!DebugOn){
 		yield return new WaitForEndOfFrame();
 		
 		byte[] dataToSave = texture.EncodeToPNG();
+		Destroy(texture);
 		
 		string destination = Path.Combine(Application.persistentDataPath, "Com" + Num + ".png");
 		try{
 			File.WriteAllBytes(destination, dataToSave);
-		}catch{}
+		}catch{ yield break; }
 		// Num and maxNum advance together, so cache files Com1..ComN match the N images
 		// downloaded.
 		Num ++;
@@ -116,7 +118,10 @@ if(!DebugOn){
 		yield return www;
 	if (www.error == null) {
 		enableeBanner();
-			UrlMat.mainTexture = (Texture)www.texture;			
+			// The texture shown before is released, as each read of www.texture makes a new one.
+			Destroy(texture);
+			texture = www.texture;
+			UrlMat.mainTexture = (Texture)texture;			
 			currentNum ++ ;
 	} else {
 		Debug.LogWarning("WWW Error: "+ www.error);

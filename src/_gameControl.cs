@@ -96,7 +96,7 @@ public class _gameControl : MonoBehaviour {
 		}
 		else{
 			Time.timeScale=1;
-			Time.fixedDeltaTime = 1.0F * Time.timeScale;
+			Time.fixedDeltaTime = 0.02F * Time.timeScale;
 		}
 
 		if(Input.GetKeyDown(KeyCode.Escape)){
@@ -150,7 +150,7 @@ public class _gameControl : MonoBehaviour {
 					else {
 								GameObject.Find("Canvas").SendMessage("CallIN");
 								Mirror.Ogled = false;
-								PlayerPrefs.SetInt("Ogl", (Mirror.Ogled)?1:0);
+								PlayerPrefs.SetInt("Ogled", (Mirror.Ogled)?1:0);
 								PlayerPrefs.Save();
 								guicontrol.infoOn=false;}
 								if(GameObject.Find(swipeX.pozicija	+"(Clone)")!=null){

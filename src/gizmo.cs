@@ -27,7 +27,7 @@ public class gizmo : MonoBehaviour {
 	}
 	void Update () {
 		
-		if (!Control.repetirOn || !Control_Rifle.repetirOn) { 
+		if (!Control.repetirOn && !Control_Rifle.repetirOn) { 
 			// Mirror mode swaps which limit is passed as min and which as max.
 			if(_gameControl.mirror){
 				transform.localPosition = new Vector3(Mathf.Clamp(transform.localPosition.x, XlockMin, XlockMax), 0, 0);
@@ -69,6 +69,8 @@ public class gizmo : MonoBehaviour {
 	}
 	
 	void OnMouseDrag(){
+		// Only a grab that OnMouseDown set up moves the part.
+		if (guicontrol.settingsBool || Control.stuck) return;
 		Vector3 currentScreenPoint = new Vector3(Input.mousePosition.x, lockedYPosition, screenPoint.z);
 		Vector3 currentPosition = Camera.main.ScreenToWorldPoint(currentScreenPoint) + offset;
 		

@@ -53,6 +53,8 @@ public class gizmoAngle : MonoBehaviour {
 	}
 
 	void OnMouseDrag(){
+		// Only a grab that OnMouseDown set up moves the lever.
+		if (!isOn) return;
 		Vector3 currentScreenPoint = new Vector3(Input.mousePosition.x, lockedYPosition, screenPoint.z);
 		Vector3 currentPosition = Camera.main.ScreenToWorldPoint(currentScreenPoint) + offset;
 
@@ -68,6 +70,8 @@ public class gizmoAngle : MonoBehaviour {
 	}
 	
 	void OnMouseUp(){
+		if (!isOn) return;
+		isOn = false;
 		// On release the state is set again; the mosha clip plays when engaged, and the default
 		// clip when not.
 		if (transform.localPosition.x <= -5.7) {

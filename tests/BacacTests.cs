@@ -35,11 +35,13 @@ public class BacacTests : Igra
         Igrac.Wait(3);
         Igrac.Release();
         Assert.Equal(0, Bacac.t);
+        Igrac.Tap("sarzer");
         Igrac.Wait(1.5f);
         Assert.Equal(100, Bacac.t);
         Assert.True(Zeleno(1) && Zeleno(5));
         Assert.Equal("0/1", Tekst("count"));
         Assert.Equal("sarzerIdle", Stanje("sarzer"));
+        Assert.Equal(1, _gplay.ukupnometkova);
     }
 
     [Theory]

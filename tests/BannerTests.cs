@@ -76,8 +76,10 @@ public class BannerTests : Igra
         Assert.NotNull(Nadji("banner1"));
         var material = Nadji("Banner").GetComponent<_banner>().UrlMat;
         Assert.Equal(4, material.mainTexture.width);
+        var first = material.mainTexture;
         Igrac.Wait(5);
         Assert.Equal(8, material.mainTexture.width);
+        Assert.True(first == null);
     }
 
     [Fact]

@@ -12,6 +12,7 @@ public class MeniTests : Igra
         Assert.Equal("TheGame", Nadji("Menu(Clone)").transform.parent.name);
         Assert.Equal(5, Camera.main.orthographicSize);
         Assert.Equal(1, Poziva("ShowBanner"));
+        Assert.Equal(0.02f, Time.fixedDeltaTime);
     }
 
     [Theory]

@@ -50,6 +50,11 @@ public class PuskaTests : Igra
         string hammer = Stanje("backTrig");
         Igrac.Tap("backTrig");
         Assert.NotEqual(hammer, Stanje("backTrig"));
+        Nadji("Telo").GetComponent<Control_Rifle>().rafal = false;
+        Igrac.Tap("kocnica");
+        Assert.False(Control_Rifle.kocnicaOn);
+        Igrac.Tap("kocnica");
+        Assert.True(Control_Rifle.kocnicaOn);
     }
 
     [Fact]
@@ -114,6 +119,14 @@ public class PuskaTests : Igra
         var repetir = Nadji("repetir");
         Igrac.Drag("repetir", 300, 0);
         Assert.Equal(2, repetir.transform.localPosition.x);
+        Igrac.Set("guicontrol.settingsBool", "true");
+        Igrac.Drag("repetir", -300, 0);
+        Assert.Equal(2, repetir.transform.localPosition.x);
+        Igrac.Set("guicontrol.settingsBool", "false");
+        Igrac.Set("Control.repetirOn", "true");
+        Igrac.Wait(0.1f);
+        Assert.Equal(1, repetir.transform.localPosition.x);
+        Igrac.Set("Control.repetirOn", "false");
         Assert.Null(Stanje("repetir"));
         Napuni();
         Assert.Equal(1, repetir.transform.localPosition.x);

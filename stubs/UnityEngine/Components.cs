@@ -137,6 +137,8 @@ namespace UnityEngine
     public class Texture : Object
     {
         public int width, height;
+        internal bool released;
+        internal override bool Alive => !released;
     }
 
     /// <summary>Holds an image's PNG bytes and reads its size from the PNG header; nothing is drawn.</summary>

@@ -28,10 +28,11 @@ namespace UnityEngine
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
             Scene.Copy((GameObject)original, t => { t.position = position; t.rotation = rotation; });
 
-        /// <summary>Removes the object with its children after the frame's Updates and coroutines.</summary>
+        /// <summary>Removes the object with its children after the frame's Updates and coroutines; a texture is released at once.</summary>
         public static void Destroy(Object obj)
         {
             if (obj is GameObject go && go) Scene.pendingDestroy.Add(go);
+            if (obj is Texture texture) texture.released = true;
         }
     }
 
