@@ -46,7 +46,7 @@ public class Control_Flame : MonoBehaviour
 
     void Okidac()
     {
-        transform.parent.transform.Find("eff_spark").GetComponent<ParticleSystem>().Play();
+        transform.parent.Find("eff_spark").GetComponent<ParticleSystem>().Play();
         // Without a canister only the empty click plays.
         if (sarzer_gore)
         {

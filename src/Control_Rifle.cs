@@ -477,8 +477,8 @@ public class Control_Rifle : MonoBehaviour
                                 thisShoot2.Play();
                                 one = false;
                             }
-                            transform.parent.transform.Find("eff_pucaj").GetComponent<ParticleSystem>().enableEmission = true;
-                            transform.parent.transform.Find("eff_pucaj").GetComponent<ParticleSystem>().Play();
+                            transform.parent.Find("eff_pucaj").GetComponent<ParticleSystem>().enableEmission = true;
+                            transform.parent.Find("eff_pucaj").GetComponent<ParticleSystem>().Play();
                             StartCoroutine("pukniWait");
                           
                             StartCoroutine("ShellsSnd");
@@ -735,7 +735,7 @@ public class Control_Rifle : MonoBehaviour
                 {
                     using (var actObject = actClass.GetStatic<AndroidJavaObject>("currentActivity"))
                     {
-                        actObject.Call("Flash", new object[] { string.Empty });
+                        actObject.Call("Flash", string.Empty);
                     }
                 }
             }
@@ -749,7 +749,7 @@ public class Control_Rifle : MonoBehaviour
                 {
                     using (var actObject = actClass.GetStatic<AndroidJavaObject>("currentActivity"))
                     {
-                        actObject.Call("Vibrate", new object[] { string.Empty });
+                        actObject.Call("Vibrate", string.Empty);
                     }
                 }
             }
@@ -778,10 +778,8 @@ public class Control_Rifle : MonoBehaviour
                 kocnicaOn = true;
                 if (m16)
                 {
-                    GameObject plocicaMove1 = GameObject.Find("Plocica_dole");
-                    plocicaMove1.GetComponent<SpriteRenderer>().enabled = false;
-                    GameObject plocicaMove2 = GameObject.Find("Plocica_gore");
-                    plocicaMove2.GetComponent<SpriteRenderer>().enabled = true;
+                    GameObject.Find("Plocica_dole").GetComponent<SpriteRenderer>().enabled = false;
+                    GameObject.Find("Plocica_gore").GetComponent<SpriteRenderer>().enabled = true;
                 }
                 break;
             case 2:
@@ -794,10 +792,8 @@ public class Control_Rifle : MonoBehaviour
                     kocnicaOn = false;
                     if (m16)
                     {
-                        GameObject plocicaMove3 = GameObject.Find("Plocica_dole");
-                        plocicaMove3.GetComponent<SpriteRenderer>().enabled = true;
-                        GameObject plocicaMove4 = GameObject.Find("Plocica_gore");
-                        plocicaMove4.GetComponent<SpriteRenderer>().enabled = false;
+                        GameObject.Find("Plocica_dole").GetComponent<SpriteRenderer>().enabled = true;
+                        GameObject.Find("Plocica_gore").GetComponent<SpriteRenderer>().enabled = false;
                     }
                 }
                 else

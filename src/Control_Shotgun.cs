@@ -362,8 +362,8 @@ public class Control_Shotgun : MonoBehaviour
 			if(okidacOn == true)
 			{
 				okidacOn = false;
-				transform.parent.transform.Find("eff_pucaj").GetComponent<ParticleSystem>().Play();
-				transform.parent.transform.Find("eff_pucaj").GetComponent<ParticleSystem>().enableEmission = true;
+				transform.parent.Find("eff_pucaj").GetComponent<ParticleSystem>().Play();
+				transform.parent.Find("eff_pucaj").GetComponent<ParticleSystem>().enableEmission = true;
 				Options ();
 				thisShoot.PlayOneShot(pucanj);
 				_gplay.ukupnometkova++;
@@ -574,7 +574,6 @@ public class Control_Shotgun : MonoBehaviour
 			{
 				cauraObj.GetComponent<SpriteRenderer>().enabled = false;
 				thisShoot.PlayOneShot(zatvori);
-				brojmetkova = brojmetkova;
 				dugme.GetComponent<SpriteRenderer> ().color = Color.white;
 				yield return new WaitForSeconds(0.28f);
 			}
@@ -709,11 +708,11 @@ public class Control_Shotgun : MonoBehaviour
 		mirotrig = false;
 		if(_gameControl.mirror == true)
 		{
-			ThisObj.transform.localScale = new Vector3(-1, 1, 1);
+			ThisObj.localScale = new Vector3(-1, 1, 1);
 		}
 		else
 		{
-			ThisObj.transform.localScale = new Vector3(1, 1, 1);
+			ThisObj.localScale = new Vector3(1, 1, 1);
 		}
 	}
 

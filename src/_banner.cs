@@ -121,7 +121,7 @@ if(!DebugOn){
 			// The texture shown before is released, as each read of www.texture makes a new one.
 			Destroy(texture);
 			texture = www.texture;
-			UrlMat.mainTexture = (Texture)texture;			
+			UrlMat.mainTexture = texture;			
 			currentNum ++ ;
 	} else {
 		Debug.LogWarning("WWW Error: "+ www.error);

@@ -40,7 +40,7 @@ public class _gameControl : MonoBehaviour {
 		PlayerPrefs.Save ();
 		Debug.Log ("kupiti = ");
 		if(menuInt==1){
-			GameObject.Find("Canvas").gameObject.SendMessage("back");}
+			GameObject.Find("Canvas").SendMessage("back");}
 	}
 
 	void OnEnable()	{
@@ -121,7 +121,7 @@ public class _gameControl : MonoBehaviour {
 					// An open more-games panel is closed first; only a second Escape leaves the
 					// weapon list.
 					if(moreGamesPanel.activeInHierarchy){ 
-						moreGamesPanel.SetActive(false);GameObject.Find("Canvas").gameObject.SendMessage("mGamesBooFALSE");
+						moreGamesPanel.SetActive(false);GameObject.Find("Canvas").SendMessage("mGamesBooFALSE");
 						guicontrol.moreGamesActive=false;}
 					else{
 						if(!guicontrol.infoOn)
@@ -133,7 +133,7 @@ public class _gameControl : MonoBehaviour {
 					}}				
 			else if(menuInt==0){
 					if(moreGamesPanel.activeInHierarchy){						
-						moreGamesPanel.SetActive(false);GameObject.Find("Canvas").gameObject.SendMessage("mGamesBooFALSE");
+						moreGamesPanel.SetActive(false);GameObject.Find("Canvas").SendMessage("mGamesBooFALSE");
 						guicontrol.moreGamesActive=false;}
 					else{
 						if(!guicontrol.infoOn)
@@ -234,7 +234,7 @@ public class _gameControl : MonoBehaviour {
 			// name is what gets reported to analytics.
 			GameObject go = Instantiate(Resources.Load( ""+swipeX.pozicija)) as GameObject;
 				go.transform.parent = GameObject.Find("TheGame").transform;
-				stat = (go.transform.name.ToString());
+				stat = go.name;
 			if (Camera.main.aspect >= 1.7) {
 				Debug.Log ("16:9");
 				GameObject.Find("Canvas").GetComponent<Animator>().Play("panelAnim");

@@ -78,7 +78,7 @@ public class _gplay : MonoBehaviour
                 GameObject.Find("btn_GPlogin").transform.GetChild(0).GetComponent<UnityEngine.UI.Text>().text =
 "SIGN OUT \n " + Social.localUser.userName;
             }
-            catch (System.Exception ex) { }
+            catch { }
         }
         else
         {
@@ -88,7 +88,7 @@ public class _gplay : MonoBehaviour
 
                 GameObject.Find("btn_GPlogin").transform.GetChild(0).GetComponent<UnityEngine.UI.Text>().text = "SIGN IN";
             }
-            catch (System.Exception ex) { }
+            catch { }
 
 
 

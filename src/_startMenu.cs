@@ -34,7 +34,6 @@ public class _startMenu : MonoBehaviour {
 			if (Physics.Raycast (ray, out hit) && !guicontrol.infoOn && hit.collider.gameObject.name == weapons.name && !guicontrol.moreGamesActive) { //generise ray iz ekrana    i proverava da li se sudara sa bilo kojim objektom
 				_gameControl.revoBool=false;
 				_gameControl.menuInt=1;
-				int get = PlayerPrefs.GetInt("pozOruzja");
 				OnMenuSwitch.Play();
 				GameObject.Find("HandGunsButtOn").GetComponent<SpriteRenderer>().sprite = S1;
 			}

@@ -152,7 +152,7 @@ public class detectSwipe : MonoBehaviour
 													PlayerPrefs.SetInt("pozOruzja", swipeX.pozicija);
 													zvuk.PlayOneShot(swipe);
 													Debug.Log("pozicija je " + swipeX.pozicija);
-											stat=string.Concat("",swipeX.pozicija,"");
+											stat=""+swipeX.pozicija;
 													
 												}
 										else if ((180.0f - angle) < mAngleRange)
@@ -174,7 +174,7 @@ public class detectSwipe : MonoBehaviour
 													
 													Debug.Log("pozicija je " + swipeX.pozicija);
 													zvuk.PlayOneShot(swipe);
-											stat=string.Concat("",swipeX.pozicija,"");
+											stat=""+swipeX.pozicija;
 												}
 										else
 										{
@@ -199,7 +199,7 @@ public class detectSwipe : MonoBehaviour
 										zvuk.PlayOneShot(choose);
 										// Each weapon object is named by its position number, e.g.
 										// "3".
-										stat=string.Concat("",swipeX.pozicija,"");
+										stat=""+swipeX.pozicija;
 												
 								
 										// isChecked on the weapon object starts the purchase flow;

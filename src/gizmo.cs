@@ -20,10 +20,10 @@ public class gizmo : MonoBehaviour {
 		objectB = GameObject.Find("Telo");		
 		repet = GetComponent<Animator>();
 		TrigerAudio = GameObject.Find("Click").GetComponent<AudioSource>();
-	    Parent= this.gameObject.transform.parent.parent.gameObject;
+	    Parent= transform.parent.parent.gameObject;
 		// Scale of the gun root. Drag positions are divided by it so they stay in the gun's local
 		// units; at scale 1.1, a world offset of 1.1 becomes 1.0.
-		Skala = Parent.GetComponent<Transform>().localScale.x;
+		Skala = Parent.transform.localScale.x;
 	}
 	void Update () {
 		
@@ -86,7 +86,7 @@ public class gizmo : MonoBehaviour {
 
 			
 		} else {
-			transform.localPosition = currentPosition/1f;
+			transform.localPosition = currentPosition;
 		}
 
 		
