@@ -251,8 +251,8 @@ public class Control_Shotgun : MonoBehaviour
 		yield return new WaitForSeconds (0.3f);
 		// The loader is found by Unity's "(Clone)" instance name. A new one is spawned only when
 		// none exists and at most one shell is loaded.
-		GameObject player_go = GameObject.Find("Metak 17(Clone)");
-		if(player_go == null && brojmetkova <= 1)
+		GameObject metak = GameObject.Find("Metak 17(Clone)");
+		if(metak == null && brojmetkova <= 1)
 		{
 			GameObject go = Instantiate(metakload, new Vector3(0,-2.88f,0), Quaternion.identity) as GameObject;	
 			go.transform.parent = GameObject.Find ("GameObject").transform;

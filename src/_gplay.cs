@@ -115,10 +115,10 @@ public class _gplay : MonoBehaviour
         {
             if (Social.localUser.image != null)
             {
-                GameObject tmG = GameObject.Find("btn_GPlogin");
-                if (tmG != null)
+                GameObject loginButton = GameObject.Find("btn_GPlogin");
+                if (loginButton != null)
                 {
-                    tmG.GetComponent<UnityEngine.UI.Image>().sprite = Sprite.Create(Social.localUser.image, new Rect(0, 0, Social.localUser.image.width, Social.localUser.image.height), new Vector2(0.5f, 0.5f));
+                    loginButton.GetComponent<UnityEngine.UI.Image>().sprite = Sprite.Create(Social.localUser.image, new Rect(0, 0, Social.localUser.image.width, Social.localUser.image.height), new Vector2(0.5f, 0.5f));
 
                 }
                 break;

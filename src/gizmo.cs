@@ -12,12 +12,12 @@ public class gizmo : MonoBehaviour {
 	public bool machine;
 	private SpriteRenderer metakCevS;
 	private Animator repet;
-	private GameObject objectB;
+	private GameObject telo;
 	private GameObject metakCev;
 	private GameObject Parent;
 	private float Skala;
 	void Start () {
-		objectB = GameObject.Find("Telo");		
+		telo = GameObject.Find("Telo");		
 		repet = GetComponent<Animator>();
 		TrigerAudio = GameObject.Find("Click").GetComponent<AudioSource>();
 	    Parent= transform.parent.parent.gameObject;
@@ -63,8 +63,8 @@ public class gizmo : MonoBehaviour {
 					offset = gameObject.transform.localPosition - Camera.main.ScreenToWorldPoint (new Vector3 (Input.mousePosition.x, lockedYPosition, screenPoint.z));				
 				}
 			else 
-				{objectB = GameObject.Find("Telo");
-				objectB.SendMessage("recoil");	
+				{telo = GameObject.Find("Telo");
+				telo.SendMessage("recoil");	
 			}}
 	}
 	
@@ -94,11 +94,11 @@ public class gizmo : MonoBehaviour {
 			if(Control.brojmetkova>0 && !Control.firstRecoil || Control_Rifle.brojmetkova>0 && !Control_Rifle.firstRecoil){
 				if(!_gameControl.ammo){
 					if(!Control.zadnjiMetak){
-						objectB.SendMessage ("metakOn");	
+						telo.SendMessage ("metakOn");	
 					}
 				}else{
 					if(!Control.dugmeOn){        //za beskonacne metke
-						objectB.SendMessage ("metakOn");
+						telo.SendMessage ("metakOn");
 					}
 				}
 			}
@@ -108,11 +108,11 @@ public class gizmo : MonoBehaviour {
 			if (transform.localPosition.x < XlockMax) {			
 				isOn = false;
 				
-				objectB = GameObject.Find ("Telo");
+				telo = GameObject.Find ("Telo");
 				
-				objectB.SendMessage ("repetirDown");
-				objectB.SendMessage ("metakOn");
-				objectB.SendMessage ("repetirReflection"); //animracija metka (izbacenog)
+				telo.SendMessage ("repetirDown");
+				telo.SendMessage ("metakOn");
+				telo.SendMessage ("repetirReflection"); //animracija metka (izbacenog)
 				
 				shakeRotate.rotateFloat = 0.1f;
 				shakeRotate.rotate = 3;
@@ -121,7 +121,7 @@ public class gizmo : MonoBehaviour {
 					shakeRotate.rotate =1;		//smanjen recojl za mashine gun
 					if(Control_Machine.brojmetkova==1)
 				{GameObject.Find("MetakR1").GetComponent<SpriteRenderer>().enabled=false;
-						objectB.SendMessage("belt");	} 		
+						telo.SendMessage("belt");	} 		
 				}	
 			}}
 

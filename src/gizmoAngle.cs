@@ -13,14 +13,14 @@ public class gizmoAngle : MonoBehaviour {
 	private Vector3 offset;
 	private float lockedYPosition;
 	private Animator repet;
-	private GameObject objectB;
+	private GameObject kocnica;
 
 	void Start () {
 		// Clears both repetirOn flags so the lever can move freely when the gun is first loaded.
 		Control.repetirOn=false;
 		Control_Rifle.repetirOn=false;
-		objectB = GameObject.Find("kocnica");
-		repet = objectB.GetComponent<Animator>();
+		kocnica = GameObject.Find("kocnica");
+		repet = kocnica.GetComponent<Animator>();
 		TrigerAudio = GameObject.Find("Click").GetComponent<AudioSource>();
 		kocnicaAudio = GameObject.Find("kocnica").GetComponent<AudioSource>();
 	}
