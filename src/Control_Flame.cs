@@ -166,7 +166,7 @@ public class Control_Flame : MonoBehaviour
                         sarzerA.speed = 0.55f;
                         sarzerA.Play("sarzerGore");
                         canister = 1;
-                        if (!sarzer_gore) { StartCoroutine("waitSound"); }
+                        StartCoroutine("waitSound");
 
                         sarzer_gore = true;
                         anim_run = true;
@@ -189,7 +189,7 @@ public class Control_Flame : MonoBehaviour
                     t = 0;
                     Green5.GetComponent<SpriteRenderer>().enabled = false;
                     StartCoroutine("SarzerOn");
-                    if (!anim_run) { StartCoroutine("waitSound2"); }
+                    StartCoroutine("waitSound2");
                     anim_run = true;
                 }
             }
